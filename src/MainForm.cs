@@ -209,6 +209,8 @@ namespace DalnoVio
       {
       // Saved before starting so the game reads the new values.
       SaveSettings();
+      // Cleared before RunGame so that the closing it causes does not ask to save a second time.
+      buttonApply.Enabled = false;
       Program.RunGame();
       Close();
       } // buttonRunGame_Click

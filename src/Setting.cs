@@ -383,8 +383,15 @@ namespace DalnoVio
 
         public override void SetToDefault()
         {
+            string oldVal = m_CurrentValue;
             m_CurrentValue = m_DefaultValue;
+            // The control's own handler would report the default as the old value, so listeners
+            // are told here once, with the value that the reset replaced.
+            m_OnValueChangedSuspended = true;
             UpdateValueControl();
+            m_OnValueChangedSuspended = false;
+            if (m_ValueControl != null && oldVal != m_CurrentValue)
+                OnValueChanged(this, oldVal, m_CurrentValue);
         }
 
         /// <summary>Updates the value of the GUI component with the current value.</summary>
@@ -492,11 +499,11 @@ namespace DalnoVio
         }
 
 
-        /// <summary>Called when the value of the setting was changed by editing through the control.</summary>
+        /// <summary>Called when the value of the setting was changed by editing through the control or by a reset to default.</summary>
         protected static void OnValueChanged(Setting p_Caller, string p_OldVal, string p_NewVal)
         {
-            // Listeners are told only about edits made through a control, never during
-            // programmatic filling.
+            // Listeners are told about edits made through a control and about resets of a shown
+            // setting, never during programmatic filling.
             if (ValueChanged != null && !m_OnValueChangedSuspended)
                 ValueChanged(p_Caller, new ValueChangedEventArgs(p_OldVal, p_NewVal));
 	    }

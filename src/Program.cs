@@ -150,9 +150,9 @@ namespace DalnoVio
 			l_Group.Settings.Add( new Setting( "Graphics.Color.Gamma", "1.0", Setting.SettingType.Slider, new Setting.SliderSettingParam( 0.5f, 2f ) ) );
 			// The converters halve the stored value for display and double it for saving, so a
 			// stored 1.0 shows as 0.5 and the slider's top of 1 saves as 2.0.
-			l_Group.Settings.Add( new Setting( "Graphics.Color.GlobalBrightness", "1.0", false, Setting.SettingType.Slider, new Setting.SliderSettingParam( 0.25f, 1f, true ), delegate( object p_Value ){ return (object)( ((float)p_Value) * 0.5f ); }, delegate( object p_Value ){ return (object)( ((float)p_Value) * 2f ); } ) );
-			l_Group.Settings.Add( new Setting( "Graphics.Color.GlobalContrast", "1.0", false, Setting.SettingType.Slider, new Setting.SliderSettingParam( 0.25f, 1f, true ), delegate( object p_Value ){ return (object)( ((float)p_Value) * 0.5f ); }, delegate( object p_Value ){ return (object)( ((float)p_Value) * 2f ); } ) );
-			l_Group.Settings.Add( new Setting( "Graphics.Color.GlobalSaturation", "1.0", false, Setting.SettingType.Slider, new Setting.SliderSettingParam( 0f, 1f, true ), delegate( object p_Value ){ return (object)( ((float)p_Value) * 0.5f ); }, delegate( object p_Value ){ return (object)( ((float)p_Value) * 2f ); } ) );
+			l_Group.Settings.Add( new Setting( "Graphics.Color.GlobalBrightness", "1.0", false, Setting.SettingType.Slider, new Setting.SliderSettingParam( 0.25f, 1f, true ), delegate( object p_Value ){ return ((float)p_Value) * 0.5f; }, delegate( object p_Value ){ return ((float)p_Value) * 2f; } ) );
+			l_Group.Settings.Add( new Setting( "Graphics.Color.GlobalContrast", "1.0", false, Setting.SettingType.Slider, new Setting.SliderSettingParam( 0.25f, 1f, true ), delegate( object p_Value ){ return ((float)p_Value) * 0.5f; }, delegate( object p_Value ){ return ((float)p_Value) * 2f; } ) );
+			l_Group.Settings.Add( new Setting( "Graphics.Color.GlobalSaturation", "1.0", false, Setting.SettingType.Slider, new Setting.SliderSettingParam( 0f, 1f, true ), delegate( object p_Value ){ return ((float)p_Value) * 0.5f; }, delegate( object p_Value ){ return ((float)p_Value) * 2f; } ) );
 			l_Category.SettingGroups.Add( l_Group );
 
 

@@ -273,8 +273,7 @@ namespace DalnoVio
                 Label label = new Label();
 
                 // Determine reasonable height.
-                Size valueSize = textVal.Size;
-                int panelHeight = Math.Max(valueSize.Height, scroll.Size.Height);
+                int panelHeight = Math.Max(textVal.Size.Height, scroll.Size.Height);
 
                 // Set scroll bar size.
                 scroll.Size = new Size(100, scroll.Size.Height);
@@ -291,7 +290,7 @@ namespace DalnoVio
                 scroll.ValueChanged +=
                     (sender, e) =>
                     {
-                        float newValue = (float)scroll.Value * (float)param.m_Step;
+                        float newValue = scroll.Value * param.m_Step;
                         // A whole-number step shows the value as is; a fractional step shows a
                         // percentage when asked, otherwise two decimals. The text shows the value
                         // before ValueFromControl is applied.
@@ -476,9 +475,9 @@ namespace DalnoVio
             {
                 // Shows the localized name when the resource exists, else the raw option id.
                 if (m_LocalizedName != null)
-                    return (string)m_LocalizedName;
+                    return m_LocalizedName;
                 if (m_Id != null)
-                    return (string)m_Id;
+                    return m_Id;
                 return base.ToString();
             }
         }

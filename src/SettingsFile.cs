@@ -133,8 +133,7 @@ namespace DalnoVio
       // The directory is found by cutting the file name's length off the end, so m_FilePath must
       // end in "settings-user.ini". For example, "Cfg\settings-user.ini" gives "Cfg\".
       string path = m_FilePath, filename = "settings-user.ini";
-      int idxStart = path.Length;
-      path = path.Remove(idxStart - filename.Length);
+      path = path.Remove(path.Length - filename.Length);
 
       if (!Directory.Exists(path))
         Directory.CreateDirectory(path);

@@ -140,7 +140,7 @@ namespace DalnoVio
 
       // File.Create overwrites the existing file. Only what m_Entries holds survives.
       StreamWriter fileWriter = new StreamWriter(File.Create(m_FilePath));
-      List<Entry> ls = new List<Entry>();
+      List<Entry> claimedEntries = new List<Entry>();
 
       // Longest entry id, used to align the values
       int maxIdLength = 0;
@@ -177,8 +177,8 @@ namespace DalnoVio
               {
               Entry e = m_Entries[s.IniFileEntry];
 
-              // Entries with empty values are left out of the file. They are still recorded in ls,
-              // so they do not reappear as internal entries.
+              // Entries with empty values are left out of the file. They are still recorded in
+              // claimedEntries, so they do not reappear as internal entries.
               if(!string.IsNullOrEmpty(e.Value))
                 {
                 fileWriter.WriteLine("// {0}", s.Desc);
@@ -188,7 +188,7 @@ namespace DalnoVio
                 fileWriter.WriteLine("{0}{2}= {1}", e.Id, e.Value, new string(' ', idxStartOffset));
                 }
 
-              ls.Add(e);
+              claimedEntries.Add(e);
               }
             }
 
@@ -202,12 +202,12 @@ namespace DalnoVio
         } // foreach Setting Category
 
 
-      // Internal entries are those that no displayed setting claimed. ls.Contains compares the
-      // Entry objects by reference.
+      // Internal entries are those that no displayed setting claimed. claimedEntries.Contains
+      // compares the Entry objects by reference.
       bool hasInternalEntries = false;
 
       foreach (KeyValuePair<string, Entry> kvp in m_Entries)
-        if (!ls.Contains(kvp.Value))
+        if (!claimedEntries.Contains(kvp.Value))
           {
           hasInternalEntries = true;
           break;
@@ -224,7 +224,7 @@ namespace DalnoVio
         fileWriter.WriteLine();
 
         foreach (KeyValuePair<string, Entry> kvp in m_Entries)
-          if (!ls.Contains(kvp.Value))
+          if (!claimedEntries.Contains(kvp.Value))
             {
             Entry e = kvp.Value;
 

@@ -9,7 +9,7 @@ namespace DalnoVio
     /// <summary>The class contains everything you need to check or create your own settings.</summary>
     public class Setting : SettingsBase
     {
-        /// <summary>Event handler for SettingsManager::OnValueChanged-events.</summary>
+        /// <summary>Event handler for Setting::OnValueChanged-events.</summary>
         public static event EventHandler<ValueChangedEventArgs> ValueChanged;  // using C# 2010 implicit delegate as described in: http://msdn.microsoft.com/en-us/library/tw23h2d8.aspx#Y990
         protected static bool m_OnValueChangedSuspended = false;
 
